@@ -1,0 +1,14 @@
+namespace RouletteGames.Enums
+{
+    public enum TypeShapeCell
+    {
+        Cherry,
+        Lemon,
+        Orange,
+        Plum,
+        Grape,
+        Watermelon,
+        Bell,
+        Seven
+    }
+}
