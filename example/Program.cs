@@ -1,5 +1,5 @@
 // The start: plays the device's part. It starts the app through the Android stand-in, prints the page
-// that the window shows and takes typed commands, one a line: tap NAME, back, wait MS.
+// that the window shows and takes typed commands, one a line: tap NAME, back, wait MS, open URL.
 using RouletteGames.Models;
 using Stubs;
 
@@ -36,8 +36,12 @@ public static class Screen
             case "wait" when int.TryParse(argument, out var ms):
                 Thread.Sleep(ms);
                 break;
+            case "open" when Views(host).OfType<WebView>().FirstOrDefault() is WebView webView:
+                // The shown page follows a link, as a tapped one navigates.
+                host.Run(() => webView.Source = argument);
+                break;
             default:
-                Console.WriteLine($"not understood: {line} (tap NAME, back, wait MS)");
+                Console.WriteLine($"not understood: {line} (tap NAME, back, wait MS, open URL)");
                 break;
         }
     }
@@ -53,6 +57,11 @@ public static class Screen
                 Button button => $"\n  button {button.StyleId} \"{button.Text}\"" + (button.IsEnabled ? "" : " disabled"),
                 CollectionView column => $"\n  column {column.StyleId}: " +
                     string.Join(" ", ((IEnumerable<ShapeCell>)column.ItemsSource ?? []).Select(cell => cell.Type)),
+                WebView { Handler.PlatformView: Android.Webkit.WebView web } =>
+                    $"\n  web view {web.Url}: JavaScriptEnabled {web.Settings.JavaScriptEnabled}, " +
+                    $"DomStorageEnabled {web.Settings.DomStorageEnabled}, " +
+                    $"JavaScriptCanOpenWindowsAutomatically {web.Settings.JavaScriptCanOpenWindowsAutomatically}, " +
+                    $"SupportMultipleWindows {web.Settings.SupportMultipleWindows()}, CanGoBack {web.CanGoBack()}",
                 _ => ""
             };
         }

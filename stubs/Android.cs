@@ -45,9 +45,22 @@ namespace Android.Webkit
         public bool SupportMultipleWindows() => _supportMultipleWindows;
     }
 
+    // Fetches nothing: it keeps the list of the pages it has loaded.
     public class WebView
     {
+        private readonly List<string> _history = new List<string>();
+
         public WebSettings Settings { get; } = new WebSettings();
+        public string Url => _history.LastOrDefault();
+
+        public void LoadUrl(string url) => _history.Add(url);
+        public bool CanGoBack() => _history.Count > 1;
+
+        public void GoBack()
+        {
+            if (CanGoBack())
+                _history.RemoveAt(_history.Count - 1);
+        }
     }
 }
 

@@ -48,6 +48,17 @@ namespace Stubs
             handler.SetMauiContext(context);
             app.Handler = handler;
             Window = (Window)app.CreateWindow(new ActivationState(context));
+            Window.PropertyChanged += (_, e) =>
+            {
+                if (e.PropertyName != nameof(Window.Page))
+                    return;
+                foreach (var webView in Window.Page.GetVisualTreeDescendants().OfType<WebView>())
+                {
+                    var webHandler = new WebHandler();
+                    webHandler.SetMauiContext(context);
+                    webView.Handler = webHandler;
+                }
+            };
         }
 
         /// <summary>Runs the action on the main thread and waits for it.</summary>
@@ -112,6 +123,40 @@ namespace Stubs
         private sealed class Services(IServiceProvider services, IAnimationManager animations) : IServiceProvider
         {
             public object GetService(Type type) => type == typeof(IAnimationManager) ? animations : services.GetService(type);
+        }
+
+        /// <summary>MAUI's Android WebViewHandler: its platform view is an Android.Webkit.WebView.</summary>
+        private sealed class WebHandler : WebViewHandler
+        {
+            private static readonly PropertyMapper<IWebView, IWebViewHandler> WebMapper = new(Mapper)
+            {
+                [nameof(IWebView.Source)] = MapUrl
+            };
+            private static readonly CommandMapper<IWebView, IWebViewHandler> WebCommandMapper = new(CommandMapper)
+            {
+                [nameof(IWebView.GoBack)] = (handler, webView, _) => MapBack(handler, webView)
+            };
+
+            public WebHandler() : base(WebMapper, WebCommandMapper)
+            {
+            }
+
+            protected override object CreatePlatformView() => new Android.Webkit.WebView();
+
+            private static void MapUrl(IWebViewHandler handler, IWebView webView)
+            {
+                var platformView = (Android.Webkit.WebView)handler.PlatformView;
+                if (webView.Source is UrlWebViewSource source)
+                    platformView.LoadUrl(source.Url);
+                webView.CanGoBack = platformView.CanGoBack();
+            }
+
+            private static void MapBack(IWebViewHandler handler, IWebView webView)
+            {
+                var platformView = (Android.Webkit.WebView)handler.PlatformView;
+                platformView.GoBack();
+                webView.CanGoBack = platformView.CanGoBack();
+            }
         }
 
         private sealed class AppHandler : ApplicationHandler
