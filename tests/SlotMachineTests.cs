@@ -21,7 +21,7 @@ public class SlotMachineTests
     }
 
     private ShapeCell[][] Columns() =>
-        Screen.Views(host).OfType<CollectionView>().Select(column => (ShapeCell[])column.ItemsSource).ToArray();
+        host.Run(() => Screen.Views(host).OfType<CollectionView>().Select(column => (ShapeCell[])column.ItemsSource).ToArray());
 
     private bool[] Enabled() => host.Run(() => Screen.Views(host).OfType<Button>().Select(button => button.IsEnabled).ToArray());
 
@@ -107,9 +107,10 @@ public class SlotMachineTests
                 Tap("AddMoney");
             int money = Money;
             SpinToTheEnd();
-            won |= Money == money - 100 + 500;
-            lost |= Money == money - 100;
-            Assert.Contains(Money, new[] { money - 100, money - 100 + 500 });
+            int after = Money;
+            won |= after == money - 100 + 500;
+            lost |= after == money - 100;
+            Assert.Contains(after, new[] { money - 100, money - 100 + 500 });
         }
         Assert.True(won && lost);
     }
