@@ -2,13 +2,13 @@ namespace RouletteGames
 {
     public partial class App : Application
     {
-        public static App Instanse;
+        public static App Instance;
 
         public App()
         {
             InitializeComponent();
             // Static handle to this app, assigned before the entry page is built.
-            Instanse = this;
+            Instance = this;
             MainPage = new PagerEnter();
         }
     }

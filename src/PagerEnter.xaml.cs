@@ -18,12 +18,12 @@ namespace RouletteGames
 
         private void PlayBnt_Clicked(object sender, EventArgs e)
         {
-            App.Instanse.MainPage = new MainPage();
+            App.Instance.MainPage = new MainPage();
         }
 
         private void BigBassBnt_Clicked(object sender, EventArgs e)
         {
-            App.Instanse.MainPage = new Bigbasspenis(link);
+            App.Instance.MainPage = new Bigbasspenis(link);
         }
     }
 }
