@@ -46,7 +46,7 @@ public partial class MainPage : ContentPage
         InitializeComponent();
         InitEvents();
         // Must follow InitializeComponent, since it writes to the collection views.
-        FillNewVaribes();
+        FillNewShapeCells();
         Money = 900;
         Bet = 100;
     }
@@ -102,7 +102,7 @@ public partial class MainPage : ContentPage
             // The fade and slide calls are not awaited; this 500 ms wait matches their duration so
             // new symbols are swapped in only once the columns are hidden.
             await Task.Delay(500);
-            FillNewVaribes();
+            FillNewShapeCells();
 
             // Columns restart above the view so they slide in from the top.
             colCollectionView1.TranslationY = -500;
@@ -133,12 +133,12 @@ public partial class MainPage : ContentPage
         }
     }
 
-    private void FillNewVaribes()
+    private void FillNewShapeCells()
     {
         _shapeCells = new Dictionary<int, ShapeCell[]>();
         for (int i = 0; i < 5; i++)
         {
-            _shapeCells.Add(i, RandomVaribe());
+            _shapeCells.Add(i, RandomShapeCells());
         }
         colCollectionView1.ItemsSource = _shapeCells[0];
         colCollectionView2.ItemsSource = _shapeCells[1];
@@ -147,7 +147,7 @@ public partial class MainPage : ContentPage
         colCollectionView5.ItemsSource = _shapeCells[4];
     }
 
-    private ShapeCell[] RandomVaribe()
+    private ShapeCell[] RandomShapeCells()
     {
         List<int> types = Enumerable.Range(0, 8).ToList();
         ShapeCell[] cells = new ShapeCell[3];
