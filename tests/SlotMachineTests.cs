@@ -25,9 +25,8 @@ public class SlotMachineTests
 
     private bool[] Enabled() => host.Run(() => Screen.Views(host).OfType<Button>().Select(button => button.IsEnabled).ToArray());
 
-    private void SpinToTheEnd()
+    private void WaitForTheSpinToEnd()
     {
-        Tap("SPIN");
         for (int i = 0; i < 100 && !Enabled().All(enabled => enabled); i++)
             Thread.Sleep(50);
     }
@@ -80,7 +79,7 @@ public class SlotMachineTests
         Assert.Equal(800, Money);
         Assert.Equal(new[] { false, false, false, false }, Enabled());
 
-        SpinToTheEnd();
+        WaitForTheSpinToEnd();
         Assert.Equal(new[] { true, true, true, true }, Enabled());
         Assert.All(Columns().Zip(before), pair => Assert.NotSame(pair.First, pair.Second));
     }
@@ -106,7 +105,8 @@ public class SlotMachineTests
             if (Money < Bet)
                 Tap("AddMoney");
             int money = Money;
-            SpinToTheEnd();
+            Tap("SPIN");
+            WaitForTheSpinToEnd();
             int after = Money;
             won |= after == money - 100 + 500;
             lost |= after == money - 100;
